@@ -439,6 +439,9 @@ namespace FlexcryptFolder.GUI
                             return;
                         }
                     }
+                    WorkingForm working = new WorkingForm();
+                    working.Show(this);
+                    Application.DoEvents();
                     Chilkat.Zip zip = new Chilkat.Zip();
                     zip.ExeIconFile = systemPath + "\\graphics\\flexlock_48.ico";
                     zip.UnlockComponent("CHILKAT_ZIP_UNLOCK_CODE");
@@ -486,6 +489,7 @@ namespace FlexcryptFolder.GUI
                         }
                     }
                     bool retCode = zip.WriteExe(currentDir + "\\" + this.textBoxXArchiveName.Text + ".exe");
+                    working.Close();
                     // On failure the library's last error is written to zipErrors.txt in
                     // currentDir, and the form still closes.
                     if (!retCode)
@@ -515,6 +519,9 @@ namespace FlexcryptFolder.GUI
                         }
                     }
                     this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+                    WorkingForm working = new WorkingForm();
+                    working.Show(this);
+                    Application.DoEvents();
                     Chilkat.Zip zip = new Chilkat.Zip();
                     zip.UnlockComponent("CHILKAT_ZIP_UNLOCK_CODE");
                     zip.NewZip(currentDir + "\\" + this.textBoxXArchiveName.Text + ".emcf");
@@ -526,7 +533,7 @@ namespace FlexcryptFolder.GUI
                     {
                         zip.AppendFromDir = currentDir;
                         string dir = this.args[i].Substring(currentDir.Length + 1);
-                        if (System.IO.Directory.Exists(dir))
+                        if (System.IO.Directory.Exists(this.args[i]))
                         {
                             zip.AppendFiles(dir + "\\*", true);
                         }
@@ -536,6 +543,7 @@ namespace FlexcryptFolder.GUI
                         }
                     }
                     bool retCode = zip.WriteZipAndClose();
+                    working.Close();
                     if (!retCode)
                     {
                         MessageBox.Show("Error!");
