@@ -15,11 +15,14 @@ namespace FlexcryptFolder
 		/// </summary>
 		public void Encrypt(string[] paths)
 		{
-			EncryptForm form = new EncryptForm();
-			form.args = paths;
-			form.currentDir = Path.GetDirectoryName(paths[0]);
-			form.SetCorrectArchiveName();
-			form.ShowDialog();
+			// Ok and Cancel dispose the dialog themselves; closing it from its title bar only hides it.
+			using (EncryptForm form = new EncryptForm())
+			{
+				form.args = paths;
+				form.currentDir = Path.GetDirectoryName(paths[0]);
+				form.SetCorrectArchiveName();
+				form.ShowDialog();
+			}
 		}
 	}
 }
