@@ -69,6 +69,7 @@ namespace InstallerExtras
             {
                 // If unregistering fails, the shell is not restarted.
                 Console.WriteLine(e);
+                Environment.ExitCode = 1;
             }
         }
         static void Install()
@@ -98,9 +99,10 @@ namespace InstallerExtras
             }
             catch (Exception e)
             {
-                // The exception is printed even with /silent. A failure on the base library skips
-                // registering ours.
+                // The exception is printed even with /silent, and the exit code tells the calling
+                // installer that it failed. A failure on the base library skips registering ours.
                 Console.WriteLine(e);
+                Environment.ExitCode = 1;
             }                    
         }
     }

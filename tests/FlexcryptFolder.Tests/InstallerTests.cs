@@ -8,7 +8,7 @@ namespace FlexcryptFolder.Tests
 	{
 		// The tests are built to tests/FlexcryptFolder.Tests/bin/<Configuration>/net48, the installer
 		// to 002_InstallerExtras/bin/<Configuration>/net48.
-		private static string Run(string arguments)
+		private static string Run(string arguments, out int exitCode)
 		{
 			string testDir = Path.GetDirectoryName(new System.Uri(typeof(InstallerTests).Assembly.CodeBase).LocalPath);
 			string configuration = Path.GetFileName(Path.GetDirectoryName(testDir));
@@ -20,6 +20,7 @@ namespace FlexcryptFolder.Tests
 			{
 				string output = process.StandardOutput.ReadToEnd();
 				process.WaitForExit();
+				exitCode = process.ExitCode;
 				return output;
 			}
 		}
@@ -29,15 +30,19 @@ namespace FlexcryptFolder.Tests
 		{
 			// Install loads MiniXMenus.dll first, uninstall FlexcryptFolder.dll first: each gets as
 			// far as the COM registration, which Mono does not implement.
-			string install = Run("/install");
+			int exitCode;
+			string install = Run("/install", out exitCode);
 			Assert.StartsWith("Installing...", install);
 			Assert.Contains("RegistrationServices.RegisterAssembly", install);
 			Assert.DoesNotContain("FileNotFoundException", install);
+			// A failed registration must not pass for success with the calling installer.
+			Assert.NotEqual(0, exitCode);
 
-			string uninstall = Run("/uninstall /silent");
+			string uninstall = Run("/uninstall /silent", out exitCode);
 			Assert.DoesNotContain("Unnstalling...", uninstall);
 			Assert.Contains("RegistrationServices.UnregisterAssembly", uninstall);
 			Assert.DoesNotContain("FileNotFoundException", uninstall);
+			Assert.NotEqual(0, exitCode);
 		}
 	}
 }
