@@ -157,6 +157,23 @@ namespace FlexcryptFolder.Tests
 		}
 
 		[Fact]
+		public void AFailureWhileWritingIsShownAndClosesTheWorkingWindow()
+		{
+			// A path outside currentDir, as a search's results may hold, makes the write throw.
+			selection[1] = Path.GetTempPath();
+			Form[] box = null;
+			bool working = true;
+			Encrypt(form =>
+			{
+				box = Answer(DialogResult.OK);
+				Ok(form, "secret", "secret");
+				working = Application.OpenForms.OfType<WorkingForm>().Any();
+			});
+			Assert.NotNull(box[0]);
+			Assert.False(working);
+		}
+
+		[Fact]
 		public void CancelClosesTheDialogAndWritesNothing()
 		{
 			bool closed = false;
@@ -215,7 +232,13 @@ namespace FlexcryptFolder.Tests
 			form.args = new string[0];
 			form.SetCorrectArchiveName();
 			Assert.Equal("EncryptedFolder", form.textBoxXArchiveName.Text);
+			// A drive root has neither a file name nor a directory part.
+			string root = Path.GetPathRoot(currentDir);
+			form.args = new string[] { root };
+			form.SetCorrectArchiveName();
+			Assert.Equal("EncryptedFolder", form.textBoxXArchiveName.Text);
 			form.Dispose();
+			new EncryptForm(new string[] { root }, root, null).Dispose();
 		}
 	}
 }

@@ -43,10 +43,10 @@ namespace FlexcryptFolder.GUI
 			string tmp = string.Empty;
 			if(args.Length != 0)
 			{
-				string filename = Path.GetFileName(args[0]);		
+				tmp = Path.GetFileName(args[0]);		
 				if(tmp==string.Empty)
 				{
-					tmp = Path.GetDirectoryName(args[0]);
+					tmp = Path.GetDirectoryName(args[0]) ?? "EncryptedFolder";
 
 				}
 			}
@@ -75,7 +75,8 @@ namespace FlexcryptFolder.GUI
         /// <summary>
         /// Fills the archive name box from the first argument, dropping the part after the last
         /// dot, so "C:\Docs\report.final.txt" gives "report.final". A path ending in a separator
-        /// has an empty file name, so its directory part is used instead. args must already be set,
+        /// has an empty file name, so its directory part is used instead; a drive root has neither and
+        /// gives "EncryptedFolder". args must already be set,
         /// because the parameterless constructor leaves it null.
         /// </summary>
         public void SetCorrectArchiveName()
@@ -86,7 +87,7 @@ namespace FlexcryptFolder.GUI
                 tmp = Path.GetFileName(this.args[0]);
                 if (tmp == string.Empty)
                 {
-                    tmp = Path.GetDirectoryName(this.args[0]);
+                    tmp = Path.GetDirectoryName(this.args[0]) ?? "EncryptedFolder";
 
                 }
             }
@@ -114,6 +115,7 @@ namespace FlexcryptFolder.GUI
 				Microsoft.Win32.RegistryKey hiveKeyLocalMachine = Microsoft.Win32.Registry.LocalMachine;
 				Microsoft.Win32.RegistryKey key = hiveKeyLocalMachine.OpenSubKey(@"SOFTWARE\LanvoTor\FlexcryptFolder");
 				systemPath = (string)key.GetValue("path");
+				key.Close();
 				// The resource name is resolved against the namespace of Graphics.Dummy.
 				Icon tmp = new Icon(typeof(Graphics.Dummy),"lock_48.ico");
 				this.pictureBox1.Image = ((Icon)tmp.Clone()).ToBitmap();
@@ -551,11 +553,15 @@ namespace FlexcryptFolder.GUI
                     }
                     this.Cursor = System.Windows.Forms.Cursors.Default;
                 }
-                // Both branches close the form here. An exception above skips this line and leaves
-                // the dialog open without any message.
+                // Both branches close the form here. An exception above skips this line: the dialog
+                // stays open, and the working window is closed and the error shown.
                 this.Dispose();				
 			}
-			catch(Exception exc){}
+			catch(Exception exc)
+			{
+				foreach (Form owned in this.OwnedForms) owned.Close();
+				MessageBox.Show("Error!\n" + exc.Message);
+			}
 		}
 
 		private void EncryptForm_DoubleClick(object sender, System.EventArgs e)
