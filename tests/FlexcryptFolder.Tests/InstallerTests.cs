@@ -7,12 +7,12 @@ namespace FlexcryptFolder.Tests
 	public class InstallerTests
 	{
 		// The tests are built to tests/FlexcryptFolder.Tests/bin/<Configuration>/net48, the installer
-		// to 002_InstallerExtras/bin/<Configuration>/net48.
+		// to InstallerExtras/bin/<Configuration>/net48.
 		private static string Run(string arguments, out int exitCode)
 		{
 			string testDir = Path.GetDirectoryName(new System.Uri(typeof(InstallerTests).Assembly.CodeBase).LocalPath);
 			string configuration = Path.GetFileName(Path.GetDirectoryName(testDir));
-			string exe = Path.GetFullPath(Path.Combine(testDir, "../../../../../002_InstallerExtras/bin", configuration, "net48/InstallerExtras.exe"));
+			string exe = Path.GetFullPath(Path.Combine(testDir, "../../../../../InstallerExtras/bin", configuration, "net48/InstallerExtras.exe"));
 			ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + exe + "\" " + arguments);
 			start.UseShellExecute = false;
 			start.RedirectStandardOutput = true;
