@@ -179,7 +179,7 @@ namespace FlexcryptFolder.Tests
 			bool closed = false;
 			Encrypt(form =>
 			{
-				Click(form, "buttonX2");
+				Click(form, "buttonXCancel");
 				closed = form.IsDisposed;
 			});
 			Assert.True(closed);

@@ -15,7 +15,7 @@ namespace FlexcryptFolder.GUI
 	{
 		private System.ComponentModel.IContainer components;
 		private DevComponents.DotNetBar.ButtonX buttonXOk;
-		private DevComponents.DotNetBar.ButtonX buttonX2;
+		private DevComponents.DotNetBar.ButtonX buttonXCancel;
 		private System.Windows.Forms.WebBrowser webBrowserBanner;
 		private System.Windows.Forms.Timer timerWebPageFinished;
 		public System.Windows.Forms.PictureBox pictureBox1;
@@ -151,7 +151,7 @@ namespace FlexcryptFolder.GUI
 		{
 			this.components = new System.ComponentModel.Container();
 			this.buttonXOk = new DevComponents.DotNetBar.ButtonX();
-			this.buttonX2 = new DevComponents.DotNetBar.ButtonX();
+			this.buttonXCancel = new DevComponents.DotNetBar.ButtonX();
 			this.webBrowserBanner = new System.Windows.Forms.WebBrowser();
 			this.timerWebPageFinished = new System.Windows.Forms.Timer(this.components);
 			this.imageGroupBox1 = new LanvoTor.ImageGroupBox();
@@ -179,16 +179,16 @@ namespace FlexcryptFolder.GUI
 			this.buttonXOk.Text = "Ok";
 			this.buttonXOk.Click += new System.EventHandler(this.buttonXOk_Click);
 			// 
-			// buttonX2
+			// buttonXCancel
 			// 
-			this.buttonX2.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
-			this.buttonX2.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.buttonX2.Location = new System.Drawing.Point(239, 274);
-			this.buttonX2.Name = "buttonX2";
-			this.buttonX2.Size = new System.Drawing.Size(75, 23);
-			this.buttonX2.TabIndex = 4;
-			this.buttonX2.Text = "Cancel";
-			this.buttonX2.Click += new System.EventHandler(this.buttonX2_Click);
+			this.buttonXCancel.AccessibleRole = System.Windows.Forms.AccessibleRole.PushButton;
+			this.buttonXCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.buttonXCancel.Location = new System.Drawing.Point(239, 274);
+			this.buttonXCancel.Name = "buttonXCancel";
+			this.buttonXCancel.Size = new System.Drawing.Size(75, 23);
+			this.buttonXCancel.TabIndex = 4;
+			this.buttonXCancel.Text = "Cancel";
+			this.buttonXCancel.Click += new System.EventHandler(this.buttonXCancel_Click);
 			// 
 			// webBrowserBanner
 			// 
@@ -351,7 +351,7 @@ namespace FlexcryptFolder.GUI
 			this.Controls.Add(this.webBrowserBanner);
 			this.Controls.Add(this.pictureBox1);
 			this.Controls.Add(this.imageGroupBox1);
-			this.Controls.Add(this.buttonX2);
+			this.Controls.Add(this.buttonXCancel);
 			this.Controls.Add(this.buttonXOk);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
@@ -374,7 +374,7 @@ namespace FlexcryptFolder.GUI
 		{
 		
 		}
-		private void buttonX2_Click(object sender, System.EventArgs e)
+		private void buttonXCancel_Click(object sender, System.EventArgs e)
 		{
 			this.Dispose();
 		}
